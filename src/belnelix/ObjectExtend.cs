@@ -1,0 +1,100 @@
+using Newtonsoft.Json;
+using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Xml.Serialization;
+
+namespace belnelix
+{
+    public static class ObjectExtend
+    {
+        public static int AsInt(this object obj, int ret=0)
+        {
+            if (obj == null)
+            {
+                return ret;
+            }
+            // A boxed int is returned directly; anything else goes through ToString, so 3.5 or
+            // "abc" fall back to ret.
+            if (obj is int)
+            {
+                return (int)obj;
+            }
+            int value;
+            if (int.TryParse(obj.ToString(), out value))
+            {
+                return value;
+            }
+            return ret;
+        }
+
+        /// <summary>
+        /// 对象深度克隆 
+        /// </summary>
+        public static T DeepCopyByReflect<T>(this T obj)
+        {
+            // Strings and value types are returned as they are, since sharing them cannot leak
+            // changes.
+            if (obj == null || obj is string || obj.GetType().IsValueType) return obj;
+            // The runtime type needs a public parameterless constructor, or this throws.
+            var newObj = System.Activator.CreateInstance(obj.GetType());
+            // Static fields are set as well, which replaces the shared value with a copy.
+            FieldInfo[] fieldinfos = obj.GetType().GetFields(
+                BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+            foreach (FieldInfo fi in fieldinfos)
+            {
+                try
+                {
+                    // A field that fails to copy keeps its default value in the new object.
+                    fi.SetValue(newObj, DeepCopyByReflect(fi.GetValue(obj)));
+                }
+                catch { }
+            }
+            return (T)newObj;
+        }
+
+        /// <summary>
+        /// 对象深度克隆 
+        /// </summary>
+        public static T DeepCopyByJson<T>(this T source)
+        {
+            if (source == null) return default(T);
+            // Only members Json.NET serializes survive, and the result is built as the declared
+            // type T.
+            return JsonConvert.DeserializeObject<T>(
+                JsonConvert.SerializeObject(source),
+                new JsonSerializerSettings { ReferenceLoopHandling = ReferenceLoopHandling.Serialize });
+        }
+
+        /// <summary>
+        /// 对象深度克隆 
+        /// </summary>
+        public static T DeepCopyByXml<T>(this T t)
+        {
+            // The serializer is built for typeof(T), not the runtime type, so a derived instance
+            // needs XmlInclude.
+            XmlSerializer xmlSerializeer = new XmlSerializer(typeof(T));
+            using (Stream stream = new MemoryStream())
+            {
+                xmlSerializeer.Serialize(stream, t);
+                // Rewind so Deserialize reads from the start of what was just written.
+                stream.Position = 0;
+                return (T)xmlSerializeer.Deserialize(stream);
+            }
+        }
+
+        public static T DeepCopyByBinary<T>(this T t)
+        {
+            // Every object in the graph must be marked Serializable, or Serialize throws.
+            BinaryFormatter bFormatter = new BinaryFormatter();
+            using (Stream stream = new MemoryStream())
+            {
+                bFormatter.Serialize(stream, t);
+                stream.Position = 0;
+                return (T)bFormatter.Deserialize(stream);
+            }
+
+        }
+    }
+}

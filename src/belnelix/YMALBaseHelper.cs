@@ -1,0 +1,134 @@
+using belnelix.Common;
+using System;
+using System.IO;
+
+namespace belnelix
+{
+    public class YMALBaseHelper<T> where T : new()
+    {
+        /// <summary>
+        /// Raised after each failure has been logged; handlers run on the calling thread while no
+        /// lock is held.
+        /// </summary>
+        public event DelegateOnYAMLError OnYAMLError;
+        private void FireError(string error)
+        {
+            LoggerHandle.Error(error, "[GARVERA.Client.Connect]");
+            // The same locking registry as the TXT helpers is used, so YAML and TXT helpers on one
+            // path exclude each other.
+            OnYAMLError?.Invoke(error);
+        }
+        public string FilePath { get; private set; }
+
+        private readonly string tag = typeof(T).Name;
+        public YMALBaseHelper(object _filePath, bool isFileName = true)
+        {
+            string filePath = "";
+            if (isFileName)
+            {
+                filePath = _filePath.ToString().AsFullName();
+            }
+            else
+            {
+                filePath = $"{_filePath}";
+            }
+            lock (TxtLock.lockObj)
+            {
+                var file = new FileInfo(filePath);
+                FilePath = file.FullName ?? "";
+                if (!TxtLock.dicObj.ContainsKey(FilePath))
+                {
+                    object ojb = new object();
+                    TxtLock.dicObj.Add(FilePath, ojb);
+                }
+            }
+        }
+
+        public bool Get(out string data)
+        {
+            try
+            {
+                lock (TxtLock.dicObj[FilePath])
+                {
+                    var ymalStr = System.IO.File.ReadAllText(FilePath);
+                    data = ymalStr;
+                    return true;
+                }
+            }
+            catch (Exception ex)
+            {
+                FireError("get error :" + ex.Info());
+                data = "";
+                return false;
+            }
+        }
+        public bool Get(out T t)
+        {
+            try
+            {
+                lock (TxtLock.dicObj[FilePath])
+                {
+                    using (FileStream fs = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                    {
+                        using (TextReader tr = new StreamReader(fs))
+                        {
+                            string Json = tr.ReadToEnd();
+                            // The YAML parser logs its own failures and returns default(T), so
+                            // this can return true with a default value.
+                            t = Json.YamlAsModel<T>();
+                            return true;
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                FireError("get error :" + ex.Info());
+                t = default(T);
+                return false;
+            }
+        }
+
+        public bool Delete()
+        {
+            try
+            {
+                lock (TxtLock.dicObj[FilePath])
+                {
+                    File.Delete(FilePath);
+                    return true;
+                }
+            }
+            catch (Exception ex)
+            {
+                FireError("delete error :" + ex.Info());
+                return false;
+            }
+        }
+
+        public bool Save(T t)
+        {
+            try
+            {
+                lock (TxtLock.dicObj[FilePath])
+                {
+                    // Truncates before writing, so readers sharing the file can see it empty or
+                    // partly written.
+                    FileStream fs = new FileStream(FilePath, FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
+                    using (TextWriter tw = new StreamWriter(fs))
+                    {
+                        tw.Write(t.JsonAsYamlString());
+                        tw.Close();
+                    }
+                    return true;
+                }
+            }
+            catch (Exception ex)
+            {
+                FireError("save error :" + ex.Info());
+                t = default(T);
+                return false;
+            }
+        }
+    }
+}
