@@ -1,5 +1,4 @@
 using System;
-using belnelix.Helper.Loger.ApiInternal;
 
 namespace belnelix
 {

@@ -1,7 +1,6 @@
 using System;
 
 using SharedGarveraEntity.Enum;
-using SharedGarveraEntity.Utility;
 
 namespace belnelix
 {

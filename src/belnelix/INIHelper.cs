@@ -46,8 +46,9 @@ namespace belnelix
         private static byte[] getBytes(string s, string encodingName)
         {
             // Null stays null so the native call receives a null pointer, which the profile API
-            // uses for its "all sections/keys" and "delete" meanings.
-            return s == null ? null : Encoding.GetEncoding(encodingName).GetBytes(s);
+            // uses for its "all sections/keys" and "delete" meanings. The ANSI API reads up to a
+            // NUL, so each array ends with one.
+            return s == null ? null : Encoding.GetEncoding(encodingName).GetBytes(s + "\0");
         }
 
         private string ReadStringBase(string section, string key,

@@ -1,5 +1,4 @@
 using belnelix.Helper;
-using belnelix.Helper.Loger.ApiInternal;
 using System;
 
 namespace belnelix.Common

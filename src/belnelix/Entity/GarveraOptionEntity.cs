@@ -1,4 +1,3 @@
-using belnelix.Helper.JsonHelper;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

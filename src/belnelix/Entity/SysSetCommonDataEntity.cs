@@ -7,7 +7,6 @@ using System.Globalization;
 using System.Windows.Forms;
 
 using Microsoft.WindowsAPICodePack.ApplicationServices;
-using Microsoft.WindowsAPICodePack.Shell;
 
 using Newtonsoft.Json;
 
@@ -31,6 +30,16 @@ namespace belnelix.Entity
         private static Helper.kernel32dll.BATTERY_INFORMATION _batteryInfo = Helper.UnitInfoHelper.GetBatteryInfo();
         private static Helper.UnitInfoHelper.RamInfoEntity _ramTotalInfo = Helper.UnitInfoHelper.GetRamTotalInfo();
         public string Version { get; private set; }
+
+        /// <summary>
+        /// The preload report files are read from the application's folder, in this order.
+        /// </summary>
+        public SysSetCommonDataEntity()
+        {
+            _aodDefaultPath = Helper.AppHelper.Path() + "aod.txt";
+            _mfgstatDir = Helper.AppHelper.Path() + "mfgstat.txt";
+            _aodCheckList = new List<string> { _aodDefaultPath, _mfgstatDir };
+        }
         #endregion
 
         #region 设置项
@@ -67,8 +76,6 @@ namespace belnelix.Entity
                 // never throws to the serializer.
                 try
                 {
-                    // _aodCheckList is never set in this file, so a null list reaches the catch
-                    // and the result is N/A.
                     foreach (var item in _aodCheckList)
                     {
                         if (File.Exists(item))
@@ -185,7 +192,7 @@ namespace belnelix.Entity
         /// 当前电量值
         /// </summary>
         [JsonProperty("battery_remaining_capacity")]
-        public long BatteryRemainingCapacity { get { return PowerManager.IsBatteryPresent ? ((PowerManager.BatteryLifePercent) * _batteryInfo.FullChargedCapacity) : 0; } private set { } }
+        public long BatteryRemainingCapacity { get { return PowerManager.IsBatteryPresent ? ((PowerManager.BatteryLifePercent) * _batteryInfo.FullChargedCapacity / 100) : 0; } private set { } }
 
         /// <summary>
         /// 当前电量值占比
@@ -248,7 +255,7 @@ namespace belnelix.Entity
         /// 内存通道数
         /// </summary>
         [JsonProperty("ram_channel_mode")]
-        public Helper.RamChannelModeKeyEnum RamChannelMode { get { return _ramTotalInfo.IsDualChannel ? Helper.RamChannelModeKeyEnum.TWO_CHANNEL : Helper.RamChannelModeKeyEnum.ONE_CHANNEL; } private set { } }
+        public Helper.RamChannelModeKeyEnum RamChannelMode { get { return _ramTotalInfo.IsDualChannel ? Helper.RamChannelModeKeyEnum.DUAL : Helper.RamChannelModeKeyEnum.SINGLE; } private set { } }
 
         /// <summary>
         /// 内存大小

@@ -1,7 +1,6 @@
 using System;
 using System.IO.Pipes;
 using System.IO;
-using belnelix.Helper.Convert;
 
 namespace belnelix.Helper.ProcessCommunication.NamedPipe
 {

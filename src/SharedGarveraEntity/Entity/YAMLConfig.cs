@@ -1,0 +1,9 @@
+using System;
+
+namespace SharedGarveraEntity.Entity
+{
+    [Serializable]
+    public class YAMLConfig
+    {
+    }
+}
