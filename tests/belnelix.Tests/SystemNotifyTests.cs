@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using System.Windows.Forms;
 using belnelix.Helper;
 using Xunit;
 
@@ -50,6 +51,17 @@ namespace belnelix.Tests
             Assert.Equal("0", arrival[0].EventTask);
 
             Assert.Empty(Feed(0x0400, 0, null));
+        }
+
+        [Fact]
+        public void RegisterNotifyOnAWindowAndDisplayChangeReportsTheScreenSize()
+        {
+            new SystemNotifyEventHelper().RegisterNotify(new IntPtr(0x1234));
+
+            var display = Feed(NotifyWin32.WM_DISPLAYCHANGE, 24, null);
+            Assert.Equal("System display resolution changed.", display[0].GeneralInfo);
+            Assert.Equal($"{Screen.PrimaryScreen.Bounds.Width}x{Screen.PrimaryScreen.Bounds.Height}", display[0].ParamInfo);
+            Assert.Equal("1280x1024", display[0].ParamInfo);
         }
     }
 }
