@@ -5,6 +5,7 @@ using System.IO;
 using System.Reflection;
 using log4net;
 using log4net.Appender;
+using log4net.Config;
 using log4net.Repository;
 
 namespace belnelix.Helper
@@ -13,6 +14,22 @@ namespace belnelix.Helper
     {
         private static readonly ILog _logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
         private static readonly string moduleName = Process.GetCurrentProcess().ProcessName;
+
+        /// <summary>
+        /// Applies the configuration embedded in the library, unless the caller configured log4net.
+        /// </summary>
+        static Log4NetHelper()
+        {
+            var assembly = Assembly.GetExecutingAssembly();
+            var repository = LogManager.GetRepository(assembly);
+            if (!repository.Configured)
+            {
+                using (var config = assembly.GetManifestResourceStream("belnelix.log4net.config"))
+                {
+                    XmlConfigurator.Configure(repository, config);
+                }
+            }
+        }
         public static void ChangeLog4NetOutputPath(string logsDir)
         {
             ChangeLogPath(new Dictionary<string, string>()
