@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.ComponentModel;
 using belnelix;
 using SharedGarveraEntity.Entity;
 using SharedGarveraEntity.Enum;
@@ -71,6 +72,54 @@ namespace belnelix.Tests
             Assert.Equal("leaf", back.Model.Nodes[0].Nodes[0].ModelName);
             Assert.Equal(3, back.Model.Nodes[1].RetryTimes);
             Assert.Equal("tool.exe", back.Model.Nodes[1].ToolExecutable);
+        }
+
+        [Fact]
+        public void CopyFromCopiesStateAndSharesTheStructuredData()
+        {
+            var source = Tree();
+            source.RetryTimes = 2;
+            source.SetFinish(GarveraTaskResultEnum.FAIL, 12, "bad", "note");
+            source.ToolParam = "-x";
+            var copy = new ModelStatusEntity();
+            copy.CopyFrom(source);
+
+            Assert.Equal("root", copy.ModelNodeUuid);
+            Assert.Equal("-x", copy.ToolParam);
+            Assert.Equal(12, copy.ErrorCode);
+            Assert.Equal("note", copy.Comments);
+            Assert.Equal(GarveraTaskResultEnum.FAIL, copy.OperationResult);
+            Assert.Equal(source.GmtEnd, copy.GmtEnd);
+            Assert.Same(source.StructuredDatas, copy.StructuredDatas);
+            Assert.Null(copy.Nodes);
+            Assert.False(copy.TaskInRetry);
+            Assert.Equal(0, copy.RetryTimes);
+        }
+
+        [Fact]
+        public void MachineStatusRaisesPropertyChangedOnlyOnAChange()
+        {
+            var status = new MachineStatusEntity();
+            var changed = new List<string>();
+            status.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
+            status.PowerStatusKey = true;
+            status.PowerStatusKey = true;
+            status.ShippingSerialNumber = "S1";
+            status.ShippingSerialNumber = "S" + 1;
+            status.BatteryRemain = "80";
+            status.WifiIP = "10.0.0.2";
+            Assert.Equal(new[] { "PowerStatusKey", "ShippingSerialNumber", "BatteryRemain" }, changed);
+            Assert.Contains("\"shippingSn\":\"S1\"", status.JsonAsString());
+        }
+
+        [Fact]
+        public void TaskStatusAndDeviceTypeAreValidOnlyForDeclaredValues()
+        {
+            Assert.True(GarveraTaskStatusEnum.Ready.IsValid());
+            Assert.True(GarveraTaskStatusEnum.Error.IsValid());
+            Assert.False(((GarveraTaskStatusEnum)1).IsValid());
+            Assert.True(DeviceTypeEnum.TEST_MACHINE.IsValid());
+            Assert.False(((DeviceTypeEnum)99).IsValid());
         }
     }
 }
