@@ -94,7 +94,7 @@ namespace belnelix.Helper
         public static RamInfoEntity GetRamTotalInfo()
         {
             var info = new RamInfoEntity();
-            var modules = Read("Win32_PhysicalMemory", mo => new { Capacity = ToLong(mo["Capacity"]), Speed = ToLong(mo["Speed"]) });
+            var modules = Read(@"root\cimv2", "Win32_PhysicalMemory", mo => new { Capacity = ToLong(mo["Capacity"]), Speed = ToLong(mo["Speed"]) });
             if (modules.Count > 0)
             {
                 info.IsDualChannel = modules.Count > 1;
@@ -141,18 +141,12 @@ namespace belnelix.Helper
             return number;
         }
 
-        private static List<T> Read<T>(string wmiClass, Func<ManagementObject, T> select)
-        {
-            return Read(null, wmiClass, select);
-        }
-
         private static List<T> Read<T>(string scope, string wmiClass, Func<ManagementObject, T> select)
         {
             var values = new List<T>();
             try
             {
-                if (scope == null) WmiHelper.QueryInfo(wmiClass, values, (mo, list) => list.Add(select(mo)));
-                else WmiHelper.QueryInfo(scope, wmiClass, values, (mo, list) => list.Add(select(mo)));
+                WmiHelper.QueryInfo(scope, wmiClass, values, (mo, list) => list.Add(select(mo)));
             }
             catch (Exception ex)
             {
