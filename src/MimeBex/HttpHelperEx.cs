@@ -15,6 +15,7 @@ namespace MimeBex
         public string Postdata { get; set; }
         public PostDataType PostDataType { get; set; } = PostDataType.String;
         public Encoding Encoding { get; set; } = Encoding.UTF8;
+        public string ContentType { get; set; }
         /// <summary>
         /// Milliseconds, as HttpWebRequest takes them.
         /// </summary>
@@ -47,6 +48,7 @@ namespace MimeBex
                 request.Method = item.Method;
                 request.Timeout = item.Timeout;
                 request.ReadWriteTimeout = item.ReadWriteTimeout;
+                request.ContentType = item.ContentType;
                 if (item.Postdata != null && item.Method != "GET")
                 {
                     byte[] body = item.Encoding.GetBytes(item.Postdata);

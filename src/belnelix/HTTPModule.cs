@@ -65,6 +65,7 @@ namespace belnelix
         public HTTPModule SetData(byte[] data)
         {
             this.Data = data;
+            this.DataStr = Encoding.UTF8.GetString(data);
             return this;
         }
 
@@ -161,6 +162,7 @@ namespace belnelix
                 Postdata = DataStr,
                 Method = $"{HttpMethod}".ToUpper(),
                 PostDataType = PostDataType.String,
+                ContentType = ContentType,
                 Encoding = Encoding.UTF8,
                 ReadWriteTimeout = OutTime,
                 Timeout = OutTime

@@ -2,7 +2,8 @@
 // http://127.0.0.1:<port>/ and keeps registered units in memory, keyed by testUnitUuid:
 //   POST .../testmachine/garveraClient/testUnitRegister  keeps the unit posted and answers it;
 //   POST .../testmachine/garveraClient/testUnitFind      answers the unit kept, or hasRegister 0.
-// Answers are HttpResBase<TestUnitClientVO> JSON. Run: mono TestMachineWebServer.exe <port>
+// Answers are HttpResBase<TestUnitClientVO> JSON; a POST whose Content-Type is not
+// application/json is answered 415. Run: mono TestMachineWebServer.exe <port>
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -45,7 +46,13 @@ namespace TestMachineWebServer
                 catch (ObjectDisposedException) { return; }
                 using (var response = context.Response)
                 {
-                    string answer = Answer(context.Request);
+                    var request = context.Request;
+                    if (request.HttpMethod == "POST" && (request.ContentType ?? "").Split(';')[0].Trim() != "application/json")
+                    {
+                        response.StatusCode = 415;
+                        continue;
+                    }
+                    string answer = Answer(request);
                     response.StatusCode = answer == null ? 404 : 200;
                     byte[] body = Encoding.UTF8.GetBytes(answer ?? "");
                     response.ContentType = "application/json";

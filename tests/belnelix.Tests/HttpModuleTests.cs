@@ -18,7 +18,7 @@ namespace belnelix.Tests
             {
                 var context = listener.GetContext();
                 string body = new StreamReader(context.Request.InputStream).ReadToEnd();
-                string answer = $"{context.Request.HttpMethod} {context.Request.Url.AbsolutePath} {body}";
+                string answer = $"{context.Request.HttpMethod} {context.Request.Url.AbsolutePath} {context.Request.ContentType} {body}";
                 byte[] bytes = Encoding.UTF8.GetBytes(answer);
                 context.Response.StatusCode = status;
                 context.Response.OutputStream.Write(bytes, 0, bytes.Length);
@@ -38,11 +38,16 @@ namespace belnelix.Tests
 
                 var served = ServeOnce(listener, 200);
                 Assert.True(new HTTPModule().SetBaseUri("127.0.0.1", port).SetPrefix("api").SetUrl("/units").SetGet().Excute(out string got));
-                Assert.Equal("GET /api/units ", got);
+                Assert.Equal("GET /api/units application/json ", got);
 
                 served = ServeOnce(listener, 200);
                 Assert.True(new HTTPModule().SetBaseUri("127.0.0.1", port).SetUrl("units").SetData("{\"a\":1}").SetPost().Excute(out string posted));
-                Assert.Equal("POST /units {\"a\":1}", posted);
+                Assert.Equal("POST /units application/json {\"a\":1}", posted);
+
+                served = ServeOnce(listener, 200);
+                var module = new HTTPModule { ContentType = "text/plain" };
+                Assert.True(module.SetBaseUri("127.0.0.1", port).SetUrl("units").SetData(Encoding.UTF8.GetBytes("b=2")).SetPost().Excute(out string bytes));
+                Assert.Equal("POST /units text/plain b=2", bytes);
 
                 served = ServeOnce(listener, 500);
                 Assert.False(new HTTPModule().SetBaseUri("127.0.0.1", port).SetUrl("units").Excute(out string failed));
