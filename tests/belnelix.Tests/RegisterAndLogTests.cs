@@ -80,6 +80,18 @@ namespace belnelix.Tests
                     Assert.Equal(expected.ToArray(), File.ReadAllBytes(output));
                 }
                 Assert.ThrowsAny<ArgumentException>(() => ResourceHelper.ExtractResourceFile("belnelix.nothing", dir.File("x")));
+
+                string current = Directory.GetCurrentDirectory();
+                Directory.SetCurrentDirectory(dir.Path);
+                try
+                {
+                    ResourceHelper.ExtractResourceFile("belnelix.log4net.config", "bare.config");
+                }
+                finally
+                {
+                    Directory.SetCurrentDirectory(current);
+                }
+                Assert.Equal(File.ReadAllBytes(output), File.ReadAllBytes(dir.File("bare.config")));
             }
         }
     }

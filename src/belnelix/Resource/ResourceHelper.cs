@@ -18,9 +18,8 @@ namespace belnelix.Resource
             FileStream outStream = null;
             try
             {
-                // GetDirectoryName returns empty for a bare file name, and CreateDirectory throws
-                // on an empty path.
-                if (!Directory.Exists(System.IO.Path.GetDirectoryName(outputFile))) {
+                // A bare file name has no folder to create: it is written to the current folder.
+                if (System.IO.Path.GetDirectoryName(outputFile) != "" && !Directory.Exists(System.IO.Path.GetDirectoryName(outputFile))) {
                     Directory.CreateDirectory(System.IO.Path.GetDirectoryName(outputFile));
                 }
                 Assembly asm = Assembly.GetExecutingAssembly();
