@@ -19,12 +19,11 @@ namespace belnelix
 
 
         /// <summary>
-        /// The error parameter is not part of the raised message; handlers always receive the same
-        /// fixed text plus the exception. BeginInvoke runs the handler asynchronously, so it may
+        /// The raised message carries the caller's error text, plus the exception. BeginInvoke runs the handler asynchronously, so it may
         /// fire after the failing call has already returned.
         /// </summary>
         private void InvokeError(string error, Exception ex) {
-              onError?.BeginInvoke("db:"+tag+"-path:"+FilePath+",error:获取数据失败", ex, null, null);
+              onError?.BeginInvoke("db:"+tag+"-path:"+FilePath+",error:"+error, ex, null, null);
         }
         public event DelegateOnError onError;
         /// <summary>

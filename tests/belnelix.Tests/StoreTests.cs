@@ -58,13 +58,16 @@ namespace belnelix.Tests
         public void LiteDbHelperRaisesOnErrorForAFileThatCannotBeOpened()
         {
             var db = new LiteDB_BaseHelper<Record>("/nonexistent-" + Guid.NewGuid().ToString("N") + "/records.db", EnumLiteDBFileType.FullPath);
-            var raised = new ManualResetEventSlim();
+            var raised = new CountdownEvent(2);
+            var messages = new System.Collections.Concurrent.ConcurrentBag<string>();
             Exception error = null;
-            db.onError += (msg, ex) => { error = ex; raised.Set(); };
+            db.onError += (msg, ex) => { error = ex; messages.Add(msg); raised.Signal(); };
             Assert.False(db.Insert(new Record { Name = "a" }));
             Assert.Equal(-1, db.Count());
             Assert.True(raised.Wait(TimeSpan.FromSeconds(10)));
             Assert.NotNull(error);
+            Assert.Contains(messages, m => m.EndsWith(",error:insert 失败"));
+            Assert.Contains(messages, m => m.EndsWith(",error:get Count"));
         }
 
         [Fact]
