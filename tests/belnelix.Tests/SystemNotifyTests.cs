@@ -50,6 +50,13 @@ namespace belnelix.Tests
             Assert.Equal("10100", arrival[0].ParamInfo);
             Assert.Equal("0", arrival[0].EventTask);
 
+            var name = new byte[255];
+            System.Text.Encoding.Unicode.GetBytes("COM7").CopyTo(name, 0);
+            var port = new NotifyWin32.DEV_BROADCAST_PORT { dbcp_devicetype = NotifyWin32.DBT_DEVTYP_PORT, dbcp_name = name };
+            port.dbcp_size = Marshal.SizeOf(port);
+            Assert.Equal("COM7", Feed(NotifyWin32.WM_DEVICECHANGE, NotifyWin32.DBT_DEVICEARRIVAL, port)[0].ParamInfo);
+            Assert.Equal("COM7", Feed(NotifyWin32.WM_DEVICECHANGE, NotifyWin32.DBT_DEVICEREMOVECOMPLETE, port)[0].ParamInfo);
+
             Assert.Empty(Feed(0x0400, 0, null));
         }
 

@@ -182,7 +182,7 @@ namespace belnelix.Helper
                                             NotifyWin32.DEV_BROADCAST_PORT port = (NotifyWin32.DEV_BROADCAST_PORT)Marshal.PtrToStructure(lParam, typeof(NotifyWin32.DEV_BROADCAST_PORT));
                                             eventdefined.EventTask = "2";
                                             eventdefined.GeneralInfo = string.Format("Port device (serial or parallel) enabled.");
-                                            eventdefined.ParamInfo = string.Format("{0}", System.Text.Encoding.Unicode.GetString(port.dbcp_name));
+                                            eventdefined.ParamInfo = string.Format("{0}", System.Text.Encoding.Unicode.GetString(port.dbcp_name).Split('\0')[0]);
                                             break;
                                         case NotifyWin32.DBT_DEVTYP_HANDLE: // 文件系统句柄
                                             NotifyWin32.DEV_BROADCAST_HANDLE hnd = (NotifyWin32.DEV_BROADCAST_HANDLE)Marshal.PtrToStructure(lParam, typeof(NotifyWin32.DEV_BROADCAST_HANDLE));
@@ -219,7 +219,7 @@ namespace belnelix.Helper
                                             NotifyWin32.DEV_BROADCAST_PORT port = (NotifyWin32.DEV_BROADCAST_PORT)Marshal.PtrToStructure(lParam, typeof(NotifyWin32.DEV_BROADCAST_PORT));
                                             eventdefined.EventTask = "2";
                                             eventdefined.GeneralInfo = string.Format("Port device (serial or parallel) disabled."); //串行或并口设备被移除.
-                                            eventdefined.ParamInfo = string.Format("{0}", System.Text.Encoding.Unicode.GetString(port.dbcp_name));
+                                            eventdefined.ParamInfo = string.Format("{0}", System.Text.Encoding.Unicode.GetString(port.dbcp_name).Split('\0')[0]);
                                             break;
                                         case NotifyWin32.DBT_DEVTYP_HANDLE: // 文件系统句柄被移除
                                             NotifyWin32.DEV_BROADCAST_HANDLE hnd = (NotifyWin32.DEV_BROADCAST_HANDLE)Marshal.PtrToStructure(lParam, typeof(NotifyWin32.DEV_BROADCAST_HANDLE));
