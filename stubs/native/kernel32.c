@@ -103,7 +103,8 @@ int WritePrivateProfileString(const char *section, const char *key, const char *
         fprintf(out, "%s%s", line, next ? "\n" : "");
     }
     if (!done) {
-        if (!in_section) fprintf(out, "%s[%s]\r\n", open_line ? "\r\n" : "", section);
+        if (open_line) fprintf(out, "\r\n");
+        if (!in_section) fprintf(out, "[%s]\r\n", section);
         fprintf(out, "%s=%s\r\n", key, val);
     }
     fclose(out);

@@ -40,6 +40,11 @@ namespace belnelix.Tests
                 Assert.Equal(7, ini.ReadIntEx("Server", "Text", 7));
                 Assert.Equal(7, ini.ReadIntEx("NoSection", "Port", 7));
                 Assert.Single(File.ReadAllLines(ini.m_IniFile), line => line.StartsWith("Port="));
+
+                File.WriteAllText(ini.m_IniFile, "[SysPara]\r\nB=2");
+                Assert.True(ini.WriteString("C", "3"));
+                Assert.Equal("2", ini.ReadString("B"));
+                Assert.Equal("3", ini.ReadString("C"));
             }
             finally
             {
