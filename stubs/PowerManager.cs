@@ -1,6 +1,7 @@
 // Stand-in for the Windows API Code Pack's PowerManager, which NuGet does not serve. It answers
 // from the battery in the WMI stand-in's instance data (Win32_Battery): no instance means no
-// battery; EstimatedChargeRemaining is the percent; BatteryStatus 2 (on AC) or none means AC.
+// battery; EstimatedChargeRemaining is the percent; BatteryStatus 2 (on AC), 6 to 9 (charging)
+// or none means AC.
 using System;
 using System.Management;
 
@@ -30,7 +31,8 @@ namespace Microsoft.WindowsAPICodePack.ApplicationServices
             get
             {
                 var status = Battery()?["BatteryStatus"];
-                return status == null || Convert.ToInt32(status) == 2 ? PowerSource.AC : PowerSource.Battery;
+                int code = Convert.ToInt32(status ?? 2);
+                return code == 2 || (code >= 6 && code <= 9) ? PowerSource.AC : PowerSource.Battery;
             }
         }
 

@@ -84,6 +84,9 @@ namespace belnelix.Tests
                 Assert.Equal(2933, (int)facts["ram_minimum_frequency"]);
                 Assert.Equal(Screen.PrimaryScreen.Bounds.Width, (int)facts["virtual_resolution_width"]);
                 Assert.Equal(1m, (decimal)facts["dpi_vaule"]);
+
+                Write("Win32_Battery", "[{\"EstimatedChargeRemaining\":50,\"BatteryStatus\":6}]");
+                Assert.Equal((int)PowerStatusKeyEnum.AC, (int)JObject.Parse(new SysSetCommonDataEntity().JsonAsString())["power_status_key"]);
             }
             finally
             {
