@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
+using belnelix;
 using belnelix.Helper;
+using SharedGarveraEntity.Enum;
 using Xunit;
 
 namespace belnelix.Tests
@@ -22,6 +24,23 @@ namespace belnelix.Tests
                 Assert.Equal(3, CommandExecuteHelper.ExcuteScriptApp(script, "", dir.Path, true));
                 Assert.Equal(0, CommandExecuteHelper.ExcuteCommandLine($"touch {dir.File("b")}"));
                 Assert.True(File.Exists(dir.File("b")));
+
+                string talker = dir.File("talk.sh");
+                File.WriteAllText(talker, "#!/bin/sh\necho line one\nsleep 0.3\necho line two\nsleep 0.3\n");
+                CommandExecuteHelper.ExcuteCommandLine($"chmod +x {talker}");
+                var lines = new List<string>();
+                Action<string, EnumMessageLevel> log = (m, l) => { lock (lines) lines.Add(m); };
+                GARVERALog.Event_Log += log;
+                try
+                {
+                    Assert.Equal(0, CommandExecuteHelper.ExcuteScriptApp(talker, "", dir.Path, true));
+                }
+                finally
+                {
+                    GARVERALog.Event_Log -= log;
+                }
+                Assert.Contains(lines, m => m.EndsWith(":line one"));
+                Assert.Contains(lines, m => m.EndsWith(":line two"));
                 Assert.Equal(1, CommandExecuteHelper.ExcuteCommandLine($"test -e {dir.File("c")}", 5000));
             }
         }

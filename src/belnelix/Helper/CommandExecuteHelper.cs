@@ -29,6 +29,7 @@ namespace belnelix.Helper
                 process.StartInfo.UseShellExecute = false; //是否指定操作系统外壳进程启动程序
                 process.StartInfo.Arguments = arguments;  // 传入的参数
                 process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+                process.StartInfo.RedirectStandardOutput = true;
                 process.OutputDataReceived += (sender, e) =>
                 {
                     Process p = sender as Process;
@@ -42,6 +43,7 @@ namespace belnelix.Helper
                 };
                 //执行
                 process.Start();
+                process.BeginOutputReadLine();
 
                 if (WaitForExit)
                 {
