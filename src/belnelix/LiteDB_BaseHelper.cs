@@ -19,8 +19,9 @@ namespace belnelix
 
 
         /// <summary>
-        /// The raised message carries the caller's error text, plus the exception. BeginInvoke runs the handler asynchronously, so it may
-        /// fire after the failing call has already returned.
+        /// The raised message carries the caller's error text, plus the exception. BeginInvoke
+        /// runs the handler asynchronously, so it may fire after the failing call has already
+        /// returned.
         /// </summary>
         private void InvokeError(string error, Exception ex) {
               onError?.BeginInvoke("db:"+tag+"-path:"+FilePath+",error:"+error, ex, null, null);

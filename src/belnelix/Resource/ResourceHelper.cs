@@ -19,8 +19,9 @@ namespace belnelix.Resource
             try
             {
                 // A bare file name has no folder to create: it is written to the current folder.
-                if (System.IO.Path.GetDirectoryName(outputFile) != "" && !Directory.Exists(System.IO.Path.GetDirectoryName(outputFile))) {
-                    Directory.CreateDirectory(System.IO.Path.GetDirectoryName(outputFile));
+                string outputDir = System.IO.Path.GetDirectoryName(outputFile);
+                if (outputDir != "" && !Directory.Exists(outputDir)) {
+                    Directory.CreateDirectory(outputDir);
                 }
                 Assembly asm = Assembly.GetExecutingAssembly();
                 // GetManifestResourceStream returns null for an unknown name, and the
