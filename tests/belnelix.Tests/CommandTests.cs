@@ -42,6 +42,7 @@ namespace belnelix.Tests
                 Assert.Contains(lines, m => m.EndsWith(":line one"));
                 Assert.Contains(lines, m => m.EndsWith(":line two"));
                 Assert.Equal(1, CommandExecuteHelper.ExcuteCommandLine($"test -e {dir.File("c")}", 5000));
+                Assert.Equal(0, CommandExecuteHelper.ExcuteCommandLine("seq 1 50000", 10000));
             }
         }
 

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using belnelix.Entity;
 using belnelix.Helper;
 using belnelix.Helper.ProcessCommunication.NamedPipe;
@@ -52,6 +53,8 @@ namespace belnelix.Tests
                     Assert.Equal(Color.White.ToArgb(), result.GetPixel(5, 95).ToArgb());
                 }
                 Assert.False(ImageHelper.AddText(input, dir.File("bad.bmp"), "20", "180,60", "PASS", Color.Black));
+                var emptyText = Task.Run(() => ImageHelper.AddText(input, dir.File("empty.bmp"), "20,20", "180,60", "", Color.Black));
+                Assert.True(emptyText.Wait(TimeSpan.FromSeconds(30)) && emptyText.Result);
             }
         }
 
@@ -84,6 +87,7 @@ namespace belnelix.Tests
             CommandLineParserHelper.ParseArgumentsEx<GarveraOptionEntity>(new[] { "/MOUTPUT", "results", "/MTIMES", "3" }, out StringWriter _, out string outputDir);
             Assert.Equal("results", outputDir);
             Assert.Equal(3, CommandLineParserHelper.ParseToOption<GarveraOptionEntity>(new[] { "/MTIMES", "3" }).MTIMES);
+            Assert.Null(CommandLineParserHelper.ParseToOption<GarveraOptionEntity>(new[] { "--MTIMES", "abc" }));
         }
 
         [Fact]

@@ -30,6 +30,7 @@ namespace belnelix.Tests
                 Assert.Equal("", FileHelper.ReadFile(dir.File("missing.txt")));
                 Assert.Equal(12, FileHelper.GetFileSize(a));
                 Assert.Equal(".txt", FileHelper.GetPostfixStr("report.v2.txt"));
+                Assert.Equal("", FileHelper.GetPostfixStr("README"));
 
                 Assert.True(FileHelper.CopyFile(a, dir.File("b.txt")));
                 Assert.False(FileHelper.CopyFile(dir.File("missing.txt"), dir.File("c.txt")));
@@ -67,7 +68,7 @@ namespace belnelix.Tests
                 string tree = FileHelper.GetFoldAll(dir.Path);
                 Assert.Equal("├<b>tpl</b><br />│&nbsp;├page.html <br />│&nbsp;├<b>inner</b><br />│&nbsp;│&nbsp;├deep.html <br />", tree);
 
-                string select = FileHelper.GetFoldAll(dir.Path, "tplDrop", "page.html");
+                string select = FileHelper.GetFoldAll(dir.Path, "tplDrop", "tpl/page.html");
                 Assert.StartsWith("<select name=\"tplDrop\" id=\"tplDrop\">", select);
                 Assert.Contains("<option value=\"tpl/page.html\" selected >│&nbsp;├page.html</option>", select);
                 Assert.Contains("<option value=\"inner/deep.html\">│&nbsp;│&nbsp;├deep.html</option>", select);

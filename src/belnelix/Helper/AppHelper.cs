@@ -52,11 +52,12 @@ namespace belnelix.Helper
             pro.StartInfo.FileName = "explorer";
             pro.StartInfo.Arguments = "/select," + filePath;
             pro.Start();
+            pro.Dispose();
         }
 
         public static void ExplorePath(string path)
         {
-            System.Diagnostics.Process.Start("explorer.exe", path);
+            System.Diagnostics.Process.Start("explorer.exe", path)?.Dispose();
         }
 
         /// <summary>

@@ -83,6 +83,8 @@ namespace belnelix.Helper
                 //是否创建窗口
                 process.StartInfo.CreateNoWindow = true;
                 process.Start();
+                //读走输出,以免输出填满管道后命令阻塞
+                process.BeginOutputReadLine();
 
                 foreach (var commandline in commandLines)
                 {
@@ -119,6 +121,8 @@ namespace belnelix.Helper
                 //是否创建窗口
                 process.StartInfo.CreateNoWindow = true;
                 process.Start();
+                //读走输出,以免输出填满管道后命令阻塞
+                process.BeginOutputReadLine();
                 process.StandardInput.WriteLine(commandLine);
                 process.StandardInput.WriteLine("exit");
                 process.StandardInput.AutoFlush = true;
@@ -154,6 +158,8 @@ namespace belnelix.Helper
                 //是否创建窗口
                 process.StartInfo.CreateNoWindow = true;
                 process.Start();
+                //读走输出,以免输出填满管道后命令阻塞
+                process.BeginOutputReadLine();
                 process.StandardInput.WriteLine(commandLine);
                 process.StandardInput.WriteLine("exit");
                 process.StandardInput.AutoFlush = true;

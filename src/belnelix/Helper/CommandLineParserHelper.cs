@@ -27,7 +27,7 @@ namespace belnelix.Helper
             var helps = new StringWriter();
 
             List<string> args_ex = new List<string>();
-            args?.ToList().ForEach(x => { args_ex.Add(x.StartsWith(@"/") ? (x.Length <= 2 ? x.Replace(@"/", @"-") : x.Replace(@"/", @"--")) : x); });
+            args?.ToList().ForEach(x => { args_ex.Add(x.StartsWith(@"/") ? (x.Length <= 2 ? x.Replace(@"/", @"-") : @"--" + x.Substring(1)) : x); });
 
             ParserResult<TOption> arguResult = new Parser(@with =>
             {
@@ -52,12 +52,12 @@ namespace belnelix.Helper
             var helps = new StringWriter();
 
             List<string> args_ex = new List<string>();
-            args?.ToList().ForEach(x => { args_ex.Add(x.StartsWith(@"/") ? (x.Length <= 2 ? x.Replace(@"/", @"-") : x.Replace(@"/", @"--")) : x); });
+            args?.ToList().ForEach(x => { args_ex.Add(x.StartsWith(@"/") ? (x.Length <= 2 ? x.Replace(@"/", @"-") : @"--" + x.Substring(1)) : x); });
 
             ParserResult<TOption> arguResult = CommandLine.Parser.Default.ParseArguments<TOption>(args_ex);
 
             Parsed<TOption> valueObj = arguResult as Parsed<TOption>;
-            return valueObj.Value;
+            return valueObj == null ? default(TOption) : valueObj.Value;
         }
 
 
@@ -76,7 +76,7 @@ namespace belnelix.Helper
             var helps = new StringWriter();
 
             List<string> args_ex = new List<string>();
-            args?.ToList().ForEach(x => { args_ex.Add(x.StartsWith(@"/") ? (x.Length <= 2 ? x.Replace(@"/", @"-") : x.Replace(@"/", @"--")) : x); });
+            args?.ToList().ForEach(x => { args_ex.Add(x.StartsWith(@"/") ? (x.Length <= 2 ? x.Replace(@"/", @"-") : @"--" + x.Substring(1)) : x); });
 
             ParserResult<TOption> arguResult = new Parser(@with =>
             {

@@ -125,6 +125,7 @@ namespace belnelix.Helper
         {
             //从文件名最后一个小数点的位置开始截取扩展名
             int pos = filename.LastIndexOf(".");
+            if (pos < 0) return string.Empty;
             int length = filename.Length;
             string extension = filename.Substring(pos, length - pos);
             return extension;
@@ -464,7 +465,7 @@ namespace belnelix.Helper
                 foreach (System.IO.FileInfo NextFile in fileInfo)  //遍历文件
                 {
                     Rn = Rn + "<option value=\"" + subdir.Name.ToString() + "/" + NextFile.Name.ToString() + "\"";
-                    if (tplPath.ToLower() == NextFile.Name.ToString().ToLower())
+                    if (tplPath.ToLower() == (subdir.Name.ToString() + "/" + NextFile.Name.ToString()).ToLower())
                     {
                         Rn += " selected ";
                     }

@@ -42,15 +42,17 @@ namespace belnelix.Helper
                     while (textSize.Width > areaWidth)
                     {
                         fontSize -= 0.1f;
+                        font.Dispose();
                         font = new Font(fontName, fontSize, GraphicsUnit.Pixel);
                         textSize = graphics.MeasureString(text, font);
                     }
                 }
-                else if (textSize.Width < areaWidth)
+                else if (textSize.Width > 0 && textSize.Width < areaWidth) //空文字宽度为0,放大不会改变宽度
                 {
                     while (textSize.Width < areaWidth)
                     {
                         fontSize += 0.1f;
+                        font.Dispose();
                         font = new Font(fontName, fontSize, GraphicsUnit.Pixel);
                         textSize = graphics.MeasureString(text, font);
                     }
@@ -61,7 +63,11 @@ namespace belnelix.Helper
                 //将底图绘入画布
                 graphics.DrawImage(image, 0, 0, width, height);
                 //添加文字
-                graphics.DrawString(text, font, new SolidBrush(color), x, y);
+                using (var brush = new SolidBrush(color))
+                {
+                    graphics.DrawString(text, font, brush, x, y);
+                }
+                font.Dispose();
                 //释放对象
                 graphics.Dispose();
                 image.Dispose();
@@ -73,6 +79,9 @@ namespace belnelix.Helper
             }
             catch
             {
+                graphics.Dispose();
+                image.Dispose();
+                bitmap.Dispose();
                 return false;
             }
         }

@@ -52,6 +52,8 @@ namespace belnelix.Helper
             Marshal.StructureToPtr(db, devBroadcastDeviceinterface, true);
 
             var rs =NotifyWin32.RegisterDeviceNotification(hWnd, devBroadcastDeviceinterface, 0x14);
+            // The filter is only read during the call, so its buffer is freed right after.
+            Marshal.FreeHGlobal(devBroadcastDeviceinterface);
         }
 
         /// <summary>
@@ -329,6 +331,7 @@ namespace belnelix.Helper
                         if (obj != null)
                             strValue += string.IsNullOrEmpty(strValue) ? obj.ToString() : string.Format(",{0}", obj.ToString());
                     }
+                    regKey.Close();
                 }
                 // With a name found, the result is "Device:{name} Detail:{path}". Otherwise it is
                 // the bare path. Registry failures also fall back to the path.
