@@ -26,6 +26,10 @@ namespace IWshRuntimeLibrary
         public string WorkingDirectory { get; set; }
         public int WindowStyle { get; set; }
 
+        // The interface's placeholders for the vtable slots of members it leaves out.
+        void IWshShortcut._VtblGap1_7() { }
+        void IWshShortcut._VtblGap2_1() { }
+
         public void Save()
         {
             File.WriteAllLines(FullName, new[]
