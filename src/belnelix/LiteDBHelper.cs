@@ -1,3 +1,4 @@
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 
 namespace belnelix
@@ -12,7 +13,7 @@ namespace belnelix
     /// </summary>
     public static class LiteComm
     {
-        internal static Dictionary<string, object> dicObj = new Dictionary<string, object>();
+        internal static ConcurrentDictionary<string, object> dicObj = new ConcurrentDictionary<string, object>();
         internal static object lockObj = new object();
     }
     /// <summary>

@@ -71,7 +71,7 @@ namespace belnelix
                         // later helpers for the same file skip it.
                         LiteEngine.Upgrade(this.FilePath);
                         object obj = new object();
-                        LiteComm.dicObj.Add(this.FilePath, obj);
+                        LiteComm.dicObj.TryAdd(this.FilePath, obj);
                     }
                     else
                     {

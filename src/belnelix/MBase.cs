@@ -156,6 +156,8 @@ namespace belnelix
                     return false;
                 }
                 stopFlag = false;
+                // A SetOne left over from an earlier StopWork must not cut this run's first wait short.
+                waiter.Reset();
                 // Only direct children have their flag reset; deeper descendants keep a stop flag
                 // left over from an earlier StopWork.
                 if (ModuleTree != null)
@@ -178,7 +180,16 @@ namespace belnelix
                    
                         thread = new Thread(() =>
                         {
-                            bool rst = fun();
+                            // A work function that throws counts as a failed run; on this thread
+                            // the exception would otherwise end the process.
+                            bool rst = false;
+                            try
+                            {
+                                rst = fun();
+                            }
+                            catch (Exception)
+                            {
+                            }
                             isStart = false;
                             // The pass/fail callbacks are skipped if the module was stopped during
                             // the run. They are invoked asynchronously, so they may finish after
@@ -200,8 +211,16 @@ namespace belnelix
                     }
                     else
                     {
-                        bool rst = fun();
-                        isStart = false;
+                        bool rst;
+                        // The exception reaches the caller, and the module can be started again.
+                        try
+                        {
+                            rst = fun();
+                        }
+                        finally
+                        {
+                            isStart = false;
+                        }
                         if (IsModuleRunning())
                         {
 

@@ -2,6 +2,7 @@ using Newtonsoft.Json;
 using System;
 using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Xml.Serialization;
 
@@ -32,24 +33,42 @@ namespace belnelix
         /// <summary>
         /// 对象深度克隆 
         /// </summary>
-        public static T DeepCopyByReflect<T>(this T obj)
+        public static T DeepCopyByReflect<T>(this T obj, ConditionalWeakTable<object, object> copies = null)
         {
             // Strings and value types are returned as they are, since sharing them cannot leak
             // changes.
             if (obj == null || obj is string || obj.GetType().IsValueType) return obj;
+            // An object met again through a back-reference or a cycle gets the copy already made.
+            if (copies == null) copies = new ConditionalWeakTable<object, object>();
+            if (copies.TryGetValue(obj, out object copied)) return (T)copied;
+            if (obj is Array array)
+            {
+                // Arrays have no parameterless constructor: clone, then copy one-dimensional
+                // arrays' reference elements.
+                Array newArray = (Array)array.Clone();
+                copies.Add(obj, newArray);
+                if (array.Rank == 1 && !array.GetType().GetElementType().IsValueType)
+                    for (int i = 0; i < array.Length; i++) newArray.SetValue(DeepCopyByReflect(array.GetValue(i), copies), i);
+                return (T)(object)newArray;
+            }
             // The runtime type needs a public parameterless constructor, or this throws.
             var newObj = System.Activator.CreateInstance(obj.GetType());
-            // Static fields are set as well, which replaces the shared value with a copy.
-            FieldInfo[] fieldinfos = obj.GetType().GetFields(
-                BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
-            foreach (FieldInfo fi in fieldinfos)
+            copies.Add(obj, newObj);
+            // Instance fields of the type and of each base type are set; static fields are shared
+            // and stay as they are.
+            for (Type type = obj.GetType(); type != null; type = type.BaseType)
+            foreach (FieldInfo fi in type.GetFields(
+                BindingFlags.Instance | BindingFlags.DeclaredOnly | BindingFlags.Public | BindingFlags.NonPublic))
             {
                 try
                 {
-                    // A field that fails to copy keeps its default value in the new object.
-                    fi.SetValue(newObj, DeepCopyByReflect(fi.GetValue(obj)));
+                    fi.SetValue(newObj, DeepCopyByReflect(fi.GetValue(obj), copies));
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    // A field that fails to copy fails the whole copy.
+                    throw new InvalidOperationException($"{type.Name}.{fi.Name} could not be copied.", ex);
+                }
             }
             return (T)newObj;
         }

@@ -88,11 +88,11 @@ namespace belnelix
             // Zero is treated as "no time" and gives null rather than the epoch.
             if (timestamp == 0)
                 return null;
-            // The epoch is converted to local time once and the milliseconds are added to it, so
-            // the result is local time; e.g. 1697289119843 adds about 19644 days to that local
-            // epoch.
-            DateTime dateTimeStart = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-            return dateTimeStart.AddMilliseconds(timestamp);
+            // The milliseconds are added to the UTC epoch and the sum is converted to local time,
+            // so the offset in force at that instant applies; e.g. 1697289119843 is
+            // 2023-10-14 13:11:59.843 UTC.
+            DateTime dateTimeStart = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            return dateTimeStart.AddMilliseconds(timestamp).ToLocalTime();
         }
 
         /// <summary>

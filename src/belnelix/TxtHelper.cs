@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
+using YamlDotNet.Serialization;
 
 namespace belnelix
 {
@@ -10,7 +12,7 @@ namespace belnelix
         /// Maps a full file path to its lock object so every helper instance for the same file
         /// serialises on one lock. Entries are added and never removed.
         /// </summary>
-        internal static Dictionary<string, object> dicObj = new Dictionary<string, object>();
+        internal static ConcurrentDictionary<string, object> dicObj = new ConcurrentDictionary<string, object>();
         /// <summary>
         /// Guards the dictionary itself while entries are added in constructors.
         /// </summary>
@@ -51,7 +53,7 @@ namespace belnelix
                 if (!TxtLock.dicObj.ContainsKey(FilePath))
                 {
                     object ojb = new object();
-                    TxtLock.dicObj.Add(FilePath, ojb);
+                    TxtLock.dicObj.TryAdd(FilePath, ojb);
                 }
             }
         }
@@ -88,7 +90,8 @@ namespace belnelix
                 lock (TxtLock.dicObj[FilePath])
                 {
                     string json = File.ReadAllText(FilePath);
-                    t = json.YamlAsModel<T>();
+                    // Not through YamlAsModel, which swallows a parse failure.
+                    t = new DeserializerBuilder().IgnoreUnmatchedProperties().Build().Deserialize<T>(json);
                     return true;
                 }
             }
@@ -185,7 +188,7 @@ namespace belnelix
                 if (!TxtLock.dicObj.ContainsKey(FilePath))
                 {
                     object ojb = new object();
-                    TxtLock.dicObj.Add(FilePath, ojb);
+                    TxtLock.dicObj.TryAdd(FilePath, ojb);
                 }
             }
         }
@@ -316,7 +319,7 @@ namespace belnelix
                 if (!TxtLock.dicObj.ContainsKey(FilePath))
                 {
                     object ojb = new object();
-                    TxtLock.dicObj.Add(FilePath, ojb);
+                    TxtLock.dicObj.TryAdd(FilePath, ojb);
                 }
             }
         }

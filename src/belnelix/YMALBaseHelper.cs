@@ -1,6 +1,7 @@
 using belnelix.Common;
 using System;
 using System.IO;
+using YamlDotNet.Serialization;
 
 namespace belnelix
 {
@@ -39,7 +40,7 @@ namespace belnelix
                 if (!TxtLock.dicObj.ContainsKey(FilePath))
                 {
                     object ojb = new object();
-                    TxtLock.dicObj.Add(FilePath, ojb);
+                    TxtLock.dicObj.TryAdd(FilePath, ojb);
                 }
             }
         }
@@ -73,9 +74,9 @@ namespace belnelix
                         using (TextReader tr = new StreamReader(fs))
                         {
                             string Json = tr.ReadToEnd();
-                            // The YAML parser logs its own failures and returns default(T), so
-                            // this can return true with a default value.
-                            t = Json.YamlAsModel<T>();
+                            // Deserialized here rather than through YamlAsModel, which swallows a
+                            // parse failure, so that bad content is reported and gives false.
+                            t = new DeserializerBuilder().IgnoreUnmatchedProperties().Build().Deserialize<T>(Json);
                             return true;
                         }
                     }

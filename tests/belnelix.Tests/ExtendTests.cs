@@ -20,6 +20,14 @@ namespace belnelix.Tests
         public Inner Child { get; set; }
     }
 
+    public class Node : Copyable
+    {
+        public static Inner Shared = new Inner();
+        public Node Next;
+        public List<string> Tags = new List<string>();
+        public Uri Link;
+    }
+
     public class ExtendTests
     {
         [Fact]
@@ -47,6 +55,17 @@ namespace belnelix.Tests
         {
             Assert.Null(0L.AsDateTime());
             Assert.Equal(new DateTime(1970, 1, 2, 0, 0, 0, DateTimeKind.Utc).ToLocalTime(), 86400000L.AsDateTime());
+            Environment.SetEnvironmentVariable("TZ", "Europe/Berlin");
+            TimeZoneInfo.ClearCachedData();
+            try
+            {
+                Assert.Equal(new DateTime(2023, 10, 14, 15, 11, 59, 843), 1697289119843L.AsDateTime());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", null);
+                TimeZoneInfo.ClearCachedData();
+            }
             var when = new DateTime(2024, 3, 5, 6, 7, 8);
             Assert.Equal(when, "2024-03-05 06:07:08".AsTime(DateTime.MinValue));
             Assert.Equal(new DateTime(2024, 3, 5), "05/03/2024".AsTime(DateTime.MinValue, "dd/MM/yyyy"));
@@ -135,6 +154,18 @@ namespace belnelix.Tests
                 copy.Child.Label = "changed";
                 Assert.Equal("c", original.Child.Label);
             }
+
+            var node = new Node { Name = "n", Tags = { "a", "b" } };
+            node.Next = node;
+            var shared = Node.Shared;
+            var copied = node.DeepCopyByReflect();
+            Assert.Same(copied, copied.Next);
+            Assert.Equal("n", copied.Name);
+            Assert.Equal(new[] { "a", "b" }, copied.Tags);
+            Assert.NotSame(node.Tags, copied.Tags);
+            Assert.Same(shared, Node.Shared);
+            node.Link = new Uri("http://localhost/");
+            Assert.Throws<InvalidOperationException>(() => node.DeepCopyByReflect());
         }
 
         [Fact]

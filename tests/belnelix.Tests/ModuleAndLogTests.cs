@@ -24,6 +24,9 @@ namespace belnelix.Tests
             Assert.False(module.StartWork(false, null, () => false, passed.Set, failed.Set));
             Assert.True(failed.Wait(Long));
             Assert.False(module.isStart);
+
+            Assert.Throws<InvalidOperationException>(() => module.StartWork(false, null, () => throw new InvalidOperationException(), null, null));
+            Assert.True(module.StartWork(false, null, () => true, null, null));
         }
 
         [Fact]
@@ -55,6 +58,10 @@ namespace belnelix.Tests
             Assert.True(parent.StartWork(true, null, () => true, again.Set, null));
             Assert.True(again.Wait(Long));
             Assert.True(child.IsModuleRunning());
+
+            var failed = new ManualResetEventSlim();
+            Assert.True(child.StartWork(true, null, () => throw new InvalidOperationException(), null, failed.Set));
+            Assert.True(failed.Wait(Long));
         }
 
         [Fact]

@@ -121,6 +121,10 @@ namespace belnelix.Tests
                 Assert.Equal(3, back.Score);
                 Assert.True(yaml.Get(out string text));
                 Assert.Contains("Score: 3", text);
+
+                File.WriteAllText(dir.File("sample.yml"), "Score: [unclosed\n");
+                Assert.False(yaml.Get(out Sample _));
+                Assert.False(new TXTBaseHelper<Sample>(dir.File("sample.yml"), false).GetByYaml(out Sample _));
             }
         }
 

@@ -60,7 +60,8 @@ namespace belnelix.Resource
 
             byte[] bytes = (byte[])rm.GetObject(assemblyName);
 
-            return Assembly.Load(bytes);
+            // An assembly that is not embedded gives null, so normal resolution continues.
+            return bytes == null ? null : Assembly.Load(bytes);
         }
     }
 }
