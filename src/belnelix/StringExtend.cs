@@ -224,16 +224,24 @@ namespace belnelix
         {
             try
             {
-                // Unknown YAML keys are ignored so files with extra fields still load; a new
-                // deserializer is built per call.
-                var deserializer = new DeserializerBuilder().IgnoreUnmatchedProperties().Build();
-                return deserializer.Deserialize<T>(str);
+                return str.YamlToModel<T>();
             }
             catch (Exception ex)
             {
                 LoggerHandle.Error("YamlToModel  error " + str, ex, "[GARVERA.Client.Connect]");
                 return default(T);
             }
+        }
+
+        /// <summary>
+        /// YamlAsModel without its catch: content that does not parse throws.
+        /// </summary>
+        internal static T YamlToModel<T>(this string str)
+        {
+            // Unknown YAML keys are ignored so files with extra fields still load; a new
+            // deserializer is built per call.
+            var deserializer = new DeserializerBuilder().IgnoreUnmatchedProperties().Build();
+            return deserializer.Deserialize<T>(str);
         }
 
         /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
-using YamlDotNet.Serialization;
 
 namespace belnelix
 {
@@ -90,8 +89,8 @@ namespace belnelix
                 lock (TxtLock.dicObj[FilePath])
                 {
                     string json = File.ReadAllText(FilePath);
-                    // Not through YamlAsModel, which swallows a parse failure.
-                    t = new DeserializerBuilder().IgnoreUnmatchedProperties().Build().Deserialize<T>(json);
+                    // YamlToModel throws on bad content, so it gives false.
+                    t = json.YamlToModel<T>();
                     return true;
                 }
             }

@@ -1,7 +1,6 @@
 using belnelix.Common;
 using System;
 using System.IO;
-using YamlDotNet.Serialization;
 
 namespace belnelix
 {
@@ -74,9 +73,8 @@ namespace belnelix
                         using (TextReader tr = new StreamReader(fs))
                         {
                             string Json = tr.ReadToEnd();
-                            // Deserialized here rather than through YamlAsModel, which swallows a
-                            // parse failure, so that bad content is reported and gives false.
-                            t = new DeserializerBuilder().IgnoreUnmatchedProperties().Build().Deserialize<T>(Json);
+                            // YamlToModel throws on bad content, so it is reported and gives false.
+                            t = Json.YamlToModel<T>();
                             return true;
                         }
                     }
