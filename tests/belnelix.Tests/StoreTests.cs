@@ -108,7 +108,7 @@ namespace belnelix.Tests
         {
             using (var dir = new TempDir())
             {
-                var yaml = new YMALBaseHelper<Sample>(dir.File("sample.yml"), false);
+                var yaml = new YAMLBaseHelper<Sample>(dir.File("sample.yml"), false);
                 var errors = new List<string>();
                 yaml.OnYAMLError += errors.Add;
 

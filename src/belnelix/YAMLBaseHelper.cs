@@ -4,7 +4,7 @@ using System.IO;
 
 namespace belnelix
 {
-    public class YMALBaseHelper<T> where T : new()
+    public class YAMLBaseHelper<T> where T : new()
     {
         /// <summary>
         /// Raised after each failure has been logged; handlers run on the calling thread while no
@@ -14,14 +14,16 @@ namespace belnelix
         private void FireError(string error)
         {
             LoggerHandle.Error(error, "[GARVERA.Client.Connect]");
-            // The same locking registry as the TXT helpers is used, so YAML and TXT helpers on one
-            // path exclude each other.
             OnYAMLError?.Invoke(error);
         }
         public string FilePath { get; private set; }
 
         private readonly string tag = typeof(T).Name;
-        public YMALBaseHelper(object _filePath, bool isFileName = true)
+        /// <summary>
+        /// The same locking registry as the TXT helpers is used, so YAML and TXT helpers on one
+        /// path exclude each other.
+        /// </summary>
+        public YAMLBaseHelper(object _filePath, bool isFileName = true)
         {
             string filePath = "";
             if (isFileName)
@@ -50,8 +52,7 @@ namespace belnelix
             {
                 lock (TxtLock.dicObj[FilePath])
                 {
-                    var ymalStr = System.IO.File.ReadAllText(FilePath);
-                    data = ymalStr;
+                    data = System.IO.File.ReadAllText(FilePath);
                     return true;
                 }
             }
@@ -72,9 +73,9 @@ namespace belnelix
                     {
                         using (TextReader tr = new StreamReader(fs))
                         {
-                            string Json = tr.ReadToEnd();
+                            string yaml = tr.ReadToEnd();
                             // YamlToModel throws on bad content, so it is reported and gives false.
-                            t = Json.YamlToModel<T>();
+                            t = yaml.YamlToModel<T>();
                             return true;
                         }
                     }
