@@ -66,7 +66,7 @@ namespace belnelix.Helper.AppSet
     public struct LUID
     {
         /// <summary>
-        /// Both halves are unsigned here, unlike the int LUID in the CPUInfoHelper namespace; the
+        /// Both halves are unsigned here, unlike the int LUID in the belnelix.Helper namespace; the
         /// two types are distinct.
         /// </summary>
         internal uint LowPart;
