@@ -168,19 +168,19 @@ namespace belnelix
                 Timeout = OutTime
             };
 
-            GARVERALog.Http (($"url:{uri}"));
+            GARVERALog.Http($"url:{uri}");
             if (DataStr.NotNull())
             {
                 GARVERALog.Http ($"dat:{DataStr}");
             }
-            HttpResult HttpResult = httpHelper.GetHtml(item);
-            GARVERALog.Http ($"res:{HttpResult.StatusCode}-{HttpResult.StatusDescription}-{HttpResult.Html}");
+            HttpResult httpResult = httpHelper.GetHtml(item);
+            GARVERALog.Http($"res:{httpResult.StatusCode}-{httpResult.StatusDescription}-{httpResult.Html}");
 
             // Only 200 counts as success; any other status, including other 2xx codes, returns
             // false with result left empty.
-            if (HttpResult.StatusCode == HttpStatusCode.OK)
+            if (httpResult.StatusCode == HttpStatusCode.OK)
             {
-                result = HttpResult.Html;
+                result = httpResult.Html;
                 return true;
 
             }

@@ -54,17 +54,17 @@ namespace belnelix
         private string ReadStringBase(string section, string key,
                                         string def, string fileName, string encodingName = "utf-8", int size = 1024)
         {
-            var bytes = getBytes(section, encodingName);
-            var bytes2 = getBytes(key, encodingName);
-            var bytes3 = getBytes(def, encodingName);
+            var sectionBytes = getBytes(section, encodingName);
+            var keyBytes = getBytes(key, encodingName);
+            var defBytes = getBytes(def, encodingName);
 
             // Values longer than size minus one bytes are cut short by the native call; a cut may
             // split a multi-byte UTF-8 character.
             byte[] retVal = new byte[size];
-            int num = GetPrivateProfileString(bytes, bytes2, bytes3, retVal, size, fileName);
+            int count = GetPrivateProfileString(sectionBytes, keyBytes, defBytes, retVal, size, fileName);
 
-            // num is the byte count actually copied, so only that part of the buffer is decoded.
-            string rtn = Encoding.GetEncoding(encodingName).GetString(retVal, 0, num);
+            // count is how many bytes were copied, so only that part of the buffer is decoded.
+            string rtn = Encoding.GetEncoding(encodingName).GetString(retVal, 0, count);
 
             return rtn.Trim();
         }

@@ -70,11 +70,7 @@ namespace belnelix
                         // The upgrade runs only the first time a path is seen in this process;
                         // later helpers for the same file skip it.
                         LiteEngine.Upgrade(this.FilePath);
-                        object obj = new object();
-                        LiteComm.dicObj.TryAdd(this.FilePath, obj);
-                    }
-                    else
-                    {
+                        LiteComm.dicObj.TryAdd(this.FilePath, new object());
                     }
                 }
                 catch

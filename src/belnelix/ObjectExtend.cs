@@ -93,13 +93,13 @@ namespace belnelix
         {
             // The serializer is built for typeof(T), not the runtime type, so a derived instance
             // needs XmlInclude.
-            XmlSerializer xmlSerializeer = new XmlSerializer(typeof(T));
+            XmlSerializer xmlSerializer = new XmlSerializer(typeof(T));
             using (Stream stream = new MemoryStream())
             {
-                xmlSerializeer.Serialize(stream, t);
+                xmlSerializer.Serialize(stream, t);
                 // Rewind so Deserialize reads from the start of what was just written.
                 stream.Position = 0;
-                return (T)xmlSerializeer.Deserialize(stream);
+                return (T)xmlSerializer.Deserialize(stream);
             }
         }
 

@@ -51,8 +51,7 @@ namespace belnelix
                 FilePath = file.FullName ?? "";
                 if (!TxtLock.dicObj.ContainsKey(FilePath))
                 {
-                    object ojb = new object();
-                    TxtLock.dicObj.TryAdd(FilePath, ojb);
+                    TxtLock.dicObj.TryAdd(FilePath, new object());
                 }
             }
         }
@@ -88,9 +87,9 @@ namespace belnelix
             {
                 lock (TxtLock.dicObj[FilePath])
                 {
-                    string json = File.ReadAllText(FilePath);
+                    string yaml = File.ReadAllText(FilePath);
                     // YamlToModel throws on bad content, so it gives false.
-                    t = json.YamlToModel<T>();
+                    t = yaml.YamlToModel<T>();
                     return true;
                 }
             }
@@ -186,8 +185,7 @@ namespace belnelix
                 FilePath = file.FullName ?? "";
                 if (!TxtLock.dicObj.ContainsKey(FilePath))
                 {
-                    object ojb = new object();
-                    TxtLock.dicObj.TryAdd(FilePath, ojb);
+                    TxtLock.dicObj.TryAdd(FilePath, new object());
                 }
             }
         }
@@ -317,8 +315,7 @@ namespace belnelix
                 FilePath = file.FullName ?? "";
                 if (!TxtLock.dicObj.ContainsKey(FilePath))
                 {
-                    object ojb = new object();
-                    TxtLock.dicObj.TryAdd(FilePath, ojb);
+                    TxtLock.dicObj.TryAdd(FilePath, new object());
                 }
             }
         }

@@ -40,8 +40,7 @@ namespace belnelix
                 FilePath = file.FullName ?? "";
                 if (!TxtLock.dicObj.ContainsKey(FilePath))
                 {
-                    object ojb = new object();
-                    TxtLock.dicObj.TryAdd(FilePath, ojb);
+                    TxtLock.dicObj.TryAdd(FilePath, new object());
                 }
             }
         }

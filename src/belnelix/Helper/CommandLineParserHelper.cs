@@ -49,8 +49,6 @@ namespace belnelix.Helper
         /// <returns></returns>
         public static TOption ParseToOption<TOption> (IEnumerable<string> args)
         {
-            var helps = new StringWriter();
-
             List<string> args_ex = new List<string>();
             args?.ToList().ForEach(x => { args_ex.Add(x.StartsWith(@"/") ? (x.Length <= 2 ? x.Replace(@"/", @"-") : @"--" + x.Substring(1)) : x); });
 

@@ -46,14 +46,14 @@ namespace belnelix.Helper
         public static List<string> GetAllDir(string toolDir)
         {
             List<String> mList = new List<string>();
-            var csList = File.GetAttributes(toolDir);
-            var b = (csList.HasFlag(FileAttributes.Directory));
-            if (!b) return mList;
+            var attributes = File.GetAttributes(toolDir);
+            var isDirectory = attributes.HasFlag(FileAttributes.Directory);
+            if (!isDirectory) return mList;
             mList.Add(toolDir);
-            var csCandidateDirs = Directory.GetFileSystemEntries(toolDir);
-            if (csCandidateDirs.Length > 0)
+            var entries = Directory.GetFileSystemEntries(toolDir);
+            if (entries.Length > 0)
             {
-                foreach (var s in csCandidateDirs) mList.AddRange(GetAllDir(s));
+                foreach (var s in entries) mList.AddRange(GetAllDir(s));
             }
             return mList;
         }
@@ -70,16 +70,16 @@ namespace belnelix.Helper
                 DirectoryInfo info = new DirectoryInfo(dirPath);
                 // 删除文件
                 FileInfo[] groupFiles = info.GetFiles();
-                foreach (FileInfo file2 in groupFiles)
+                foreach (FileInfo file in groupFiles)
                 {
-                    file2.Delete();
+                    file.Delete();
                 }
 
                 // 删除文件夹
                 DirectoryInfo[] directories = info.GetDirectories();
-                foreach (DirectoryInfo info2 in directories)
+                foreach (DirectoryInfo directory in directories)
                 {
-                    info2.Delete(true);
+                    directory.Delete(true);
                 }
                 return true;
             }

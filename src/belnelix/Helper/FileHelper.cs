@@ -499,24 +499,24 @@ namespace belnelix.Helper
         public static long GetDirectoryLength(string dirPath)
         {
             if (!Directory.Exists(dirPath)) return 0;
-            long conirSize = 0;
-            DirectoryInfo conDirInfo = new DirectoryInfo(dirPath);
+            long dirSize = 0;
+            DirectoryInfo dirInfo = new DirectoryInfo(dirPath);
             //计算文件大小
-            FileInfo[] fileArr = conDirInfo.GetFiles(); 
+            FileInfo[] fileArr = dirInfo.GetFiles(); 
             foreach (FileInfo fileInfo in fileArr)
             {
-                conirSize = conirSize + fileInfo.Length;
+                dirSize = dirSize + fileInfo.Length;
             }
             //计算子文件夹大小
-            DirectoryInfo[] childDirArr = conDirInfo.GetDirectories();
+            DirectoryInfo[] childDirArr = dirInfo.GetDirectories();
             if (childDirArr.Length > 0)
             {
                 for (int i = 0; i < childDirArr.Length; i++)
                 {
-                    conirSize = conirSize + GetDirectoryLength(childDirArr[i].FullName);
+                    dirSize = dirSize + GetDirectoryLength(childDirArr[i].FullName);
                 }
             }
-            return conirSize;
+            return dirSize;
         }
 
         /// <summary>

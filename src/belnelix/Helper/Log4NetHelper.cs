@@ -38,15 +38,15 @@ namespace belnelix.Helper
                  {"exceptionAppender",Path.Combine(logsDir, "garvera-tool-exception.log") }
             });
         }
-        private static void ChangeLogPath(Dictionary<string, string> logFileParis)
+        private static void ChangeLogPath(Dictionary<string, string> logFilePairs)
         {
-            if (logFileParis == null || logFileParis.Count == 0) return;
+            if (logFilePairs == null || logFilePairs.Count == 0) return;
             foreach (var appender in LogManager.GetRepository().GetAppenders())
             {
-                if (appender != null && appender is FileAppender && logFileParis.ContainsKey(appender.Name))
+                if (appender != null && appender is FileAppender && logFilePairs.ContainsKey(appender.Name))
                 {
                     var fileAppender = appender as FileAppender;
-                    fileAppender.File = logFileParis[appender.Name];
+                    fileAppender.File = logFilePairs[appender.Name];
                     fileAppender.ActivateOptions();
                 }
             }

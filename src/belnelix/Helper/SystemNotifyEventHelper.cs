@@ -309,15 +309,15 @@ namespace belnelix.Helper
                 // gives "USB", "VID_1234&PID_5678" and "ABC123", and from those the key
                 // SYSTEM\CurrentControlSet\Enum\USB\VID_1234&PID_5678\ABC123 is built. Paths with
                 // fewer than three parts are returned as they are.
-                string[] sa = param.Split('#');
-                if (sa.Length < 3) return param;
+                string[] parts = param.Split('#');
+                if (parts.Length < 3) return param;
 
                 //peel out the registry key name we'll use to look up
-                string s2 = sa[0].Substring(sa[0].IndexOf("?\\") + 2);   //ignore the \\?\ part at the beginning
-                string s3 = sa[1];
-                string s4 = sa[2];
-                string USBSTORpath = @"SYSTEM\CurrentControlSet\Enum\" + s2 + "\\" + s3 + "\\" + s4;
-                Microsoft.Win32.RegistryKey regKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(USBSTORpath);
+                string enumerator = parts[0].Substring(parts[0].IndexOf("?\\") + 2);   //ignore the \\?\ part at the beginning
+                string deviceId = parts[1];
+                string instanceId = parts[2];
+                string keyPath = @"SYSTEM\CurrentControlSet\Enum\" + enumerator + "\\" + deviceId + "\\" + instanceId;
+                Microsoft.Win32.RegistryKey regKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(keyPath);
                 string strValue = string.Empty;
                 if (regKey != null)
                 {
