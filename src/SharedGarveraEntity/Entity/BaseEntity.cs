@@ -49,12 +49,12 @@ namespace SharedGarveraEntity.Entity
     /// </summary>
     public enum EnumDownloadStatus
     {
+        NoStart = 0,
+        Downloading = 1,
         /// <summary>
         /// The spelling "Sucess" is part of the member name; renaming it alters the ToString()
         /// output.
         /// </summary>
-        NoStart = 0,
-        Downloading = 1,
         Sucess = 2,
     }
 

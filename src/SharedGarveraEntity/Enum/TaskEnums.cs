@@ -58,15 +58,15 @@ namespace SharedGarveraEntity.Enum
     /// </summary>
     public enum GarveraTaskResultEnum
     {
-        /// <summary>
-        /// TREMINATE is spelled this way in the member name, and its ToString() output follows that
-        /// spelling.
-        /// </summary>
         UNKNOWN = 0,
         PASS = 1,
         FAIL = 2,
         PASSWITHFAIL = 3,
         CANCEL = 4,
+        /// <summary>
+        /// TREMINATE is spelled this way in the member name, and its ToString() output follows that
+        /// spelling.
+        /// </summary>
         TREMINATE = 5,
     }
 

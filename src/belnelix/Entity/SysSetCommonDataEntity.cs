@@ -20,7 +20,7 @@ namespace belnelix.Entity
         #region 基础属性
         private List<string> _aodCheckList;
         private string _mfgstatzipPath;
-        private string _mfgstatDir;
+        private string _mfgstatPath;
         private string _aodDefaultPath;
         /// <summary>
         /// These three static fields are read once, when the type is first used, so the display,
@@ -37,8 +37,8 @@ namespace belnelix.Entity
         public SysSetCommonDataEntity()
         {
             _aodDefaultPath = Helper.AppHelper.Path() + "aod.txt";
-            _mfgstatDir = Helper.AppHelper.Path() + "mfgstat.txt";
-            _aodCheckList = new List<string> { _aodDefaultPath, _mfgstatDir };
+            _mfgstatPath = Helper.AppHelper.Path() + "mfgstat.txt";
+            _aodCheckList = new List<string> { _aodDefaultPath, _mfgstatPath };
         }
         #endregion
 

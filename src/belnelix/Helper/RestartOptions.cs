@@ -27,11 +27,11 @@ namespace belnelix.Helper
         ShutDown = 1,// 0x00000001,
 
         /// <summary>
-        /// 休眠
+        /// 睡眠
         /// </summary>
         Suspend = -1,
         /// <summary>
-        /// 睡眠   
+        /// 休眠
         /// </summary>
         Hibernate = -2
 
