@@ -47,6 +47,23 @@ namespace belnelix.Tests
         }
 
         [Fact]
+        public void ShortScriptsRunOneAfterAnotherAllReturn()
+        {
+            using (var dir = new TempDir())
+            {
+                string script = dir.File("short.sh");
+                File.WriteAllText(script, "#!/bin/sh\necho said\nexit 3\n");
+                CommandExecuteHelper.ExcuteCommandLine($"chmod +x {script}");
+                var codes = new List<int>();
+                var runs = new Thread(() => { for (int i = 0; i < 40; i++) codes.Add(CommandExecuteHelper.ExcuteScriptApp(script, "", dir.Path, true)); });
+                runs.IsBackground = true;
+                runs.Start();
+                Assert.True(runs.Join(30000), $"{codes.Count} of 40 calls returned");
+                Assert.All(codes, code => Assert.Equal(3, code));
+            }
+        }
+
+        [Fact]
         public void UwpAppsAndExploreReachExplorerWithTheirArguments()
         {
             using (var dir = new TempDir())

@@ -35,9 +35,16 @@ namespace belnelix.Helper
                     Process p = sender as Process;
                     if (!string.IsNullOrEmpty(e.Data))
                     {
-                        if (!p.HasExited)
+                        //进程随时可能退出或被关闭,此时取不到进程名,丢弃该行
+                        try
                         {
-                            GARVERALog.Log(p.ProcessName + ":" + e.Data, EnumMessageLevel.INFO);
+                            if (!p.HasExited)
+                            {
+                                GARVERALog.Log(p.ProcessName + ":" + e.Data, EnumMessageLevel.INFO);
+                            }
+                        }
+                        catch
+                        {
                         }
                     }
                 };
